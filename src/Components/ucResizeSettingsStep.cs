@@ -5,7 +5,6 @@ namespace EasyPhotoResize.Components
 
     using CommonLibrary.BaseClasses;
     using CommonLibrary.Components.Steps;
-    using EasyPhotoResize.Properties;
 
     using System.Drawing;
     using System.Windows.Forms;
