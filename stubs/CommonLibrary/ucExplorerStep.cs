@@ -11,11 +11,12 @@ namespace CommonLibrary.Components.Steps
     /// A tree of the file system with check boxes, each folder filled when it is expanded. When the
     /// step is left, Files holds one T for each marked file and for each file in a marked folder
     /// that matches the filter ("*.jpg|*.tif", any letter case). The bool parameters keep their
-    /// place in the signature; only the values that the program passes are served.
+    /// place in the signature; hidden folders and files show only with showHidden.
     /// </summary>
     public class ucExplorerStep<T> : ucStep where T : FileRecordBase, new()
     {
         private readonly string[] patterns;
+        private readonly bool showHidden;
         private TreeView tvFiles;
 
         public List<T> Files { get; private set; }
@@ -25,6 +26,7 @@ namespace CommonLibrary.Components.Steps
             InitializeComponent();
 
             patterns = filter.Split('|');
+            this.showHidden = showHidden;
             Files = new List<T>();
             StepTitle = StringTranslator.Translate("Step 1 of 5: Photos");
             StepBottomText = StringTranslator.Translate("Click Next to continue...");
@@ -50,6 +52,11 @@ namespace CommonLibrary.Components.Steps
             return false;
         }
 
+        private bool IsShown(FileSystemInfo item)
+        {
+            return showHidden || (item.Attributes & FileAttributes.Hidden) == 0;
+        }
+
         private static void AddFolderNode(TreeNodeCollection nodes, DirectoryInfo folder, bool fullName)
         {
             TreeNode node = nodes.Add(fullName ? folder.FullName : folder.Name);
@@ -72,7 +79,10 @@ namespace CommonLibrary.Components.Steps
                 Array.Sort(folders, (a, b) => string.Compare(a.Name, b.Name, StringComparison.CurrentCultureIgnoreCase));
                 foreach (DirectoryInfo child in folders)
                 {
-                    AddFolderNode(e.Node.Nodes, child, false);
+                    if (IsShown(child))
+                    {
+                        AddFolderNode(e.Node.Nodes, child, false);
+                    }
                 }
                 foreach (FileInfo file in MatchingFiles(folder))
                 {
@@ -88,7 +98,7 @@ namespace CommonLibrary.Components.Steps
         private List<FileInfo> MatchingFiles(DirectoryInfo folder)
         {
             List<FileInfo> files = new List<FileInfo>(folder.GetFiles());
-            files.RemoveAll(file => !Matches(file.Name));
+            files.RemoveAll(file => !IsShown(file) || !Matches(file.Name));
             files.Sort((a, b) => string.Compare(a.Name, b.Name, StringComparison.CurrentCultureIgnoreCase));
             return files;
         }

@@ -40,7 +40,15 @@ namespace CommonLibrary.Components.Steps
 
         private void lnkFolder_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Process.Start(TargetFolder);
+            // Mono's shell execute does not open folders; xdg-open does on Linux desktops.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                Process.Start(new ProcessStartInfo("xdg-open", "\"" + TargetFolder + "\"") { UseShellExecute = false });
+            }
+            else
+            {
+                Process.Start(TargetFolder);
+            }
         }
 
         private void btnAgain_Click(object sender, EventArgs e)
