@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -9,17 +8,6 @@ namespace EasyPhotoResize.Tests
 {
     public class ExplorerTests
     {
-        private static TreeNode Open(TreeView tree, string path)
-        {
-            TreeNode node = tree.Nodes.Cast<TreeNode>().First(root => root.Text == "/");
-            foreach (string part in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                node.Expand();
-                node = node.Nodes.Cast<TreeNode>().First(child => child.Text == part);
-            }
-            return node;
-        }
-
         private static string Write(string folder, string name, int length)
         {
             Directory.CreateDirectory(folder);
@@ -47,10 +35,10 @@ namespace EasyPhotoResize.Tests
                 form.Show();
                 Ui.Next(form);
                 TreeView tree = Ui.Find<TreeView>(form, control => true);
-                Open(tree, set).Checked = true;
-                Open(tree, Path.Combine(set, "a.jpg")).Checked = true;
-                Assert.Equal(new[] { "sub", "a.jpg", "b.JPG", "c.tif" }, Open(tree, set).Nodes.Cast<TreeNode>().Select(node => node.Text));
-                Open(tree, Path.Combine(other, "d.jpeg")).Checked = true;
+                Ui.Open(tree, set).Checked = true;
+                Ui.Open(tree, Path.Combine(set, "a.jpg")).Checked = true;
+                Assert.Equal(new[] { "sub", "a.jpg", "b.JPG", "c.tif" }, Ui.Open(tree, set).Nodes.Cast<TreeNode>().Select(node => node.Text));
+                Ui.Open(tree, Path.Combine(other, "d.jpeg")).Checked = true;
 
                 Ui.Next(form);
                 Ui.Find<RadioButton>(form, control => control.Text == "Save in this folder:").Checked = true;

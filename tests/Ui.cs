@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -36,6 +37,20 @@ namespace EasyPhotoResize.Tests
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// Expands the explorer step's tree from "/" down to path and returns its node.
+        /// </summary>
+        public static TreeNode Open(TreeView tree, string path)
+        {
+            TreeNode node = tree.Nodes.Cast<TreeNode>().First(root => root.Text == "/");
+            foreach (string part in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                node.Expand();
+                node = node.Nodes.Cast<TreeNode>().First(child => child.Text == part);
+            }
+            return node;
         }
 
         public static void Click(Control parent, string text)

@@ -146,7 +146,7 @@ namespace EasyPhotoResize.Components
             ucProgressPanel.Visible = false;
 
             if (this.isCanceled)
-                this.StepBottomText = StringTranslator.Translate("Resizing is Cnacelled. Click Next to continue...");
+                this.StepBottomText = StringTranslator.Translate("Resizing is Cancelled. Click Next to continue...");
             else
                 this.StepBottomText = StringTranslator.Translate("Resizing is Completed. Click Next to continue...");
 
