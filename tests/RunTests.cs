@@ -81,6 +81,12 @@ namespace EasyPhotoResize.Tests
                     Assert.True(land.GetPixel(400, 267).GetBrightness() < 0.1f);
                 }
 
+                // Shown again, the step counts the next run from the start.
+                progress.ShowStep();
+                Ui.WaitUntil(() => progress.StepBottomText == "Resizing is Completed. Click Next to continue...");
+                Assert.Equal("3 of 3", Ui.Find<Label>(form, control => control.Name == "lblProgress").Text);
+                Assert.True(File.Exists(Path.Combine(target, "land_2.jpg")));
+
                 Ui.Next(form);
                 Assert.Equal(target + "/", Ui.Find<LinkLabel>(form, control => true).Text);
                 Ui.Click(form, "Resize more photos");

@@ -193,8 +193,9 @@ namespace EasyPhotoResize.Components
         public override void ShowStep()
         {
             // These values are reset every time the step is shown, so a changed Compression
-            // setting takes effect on the next run.
+            // setting takes effect on the next run and the count starts from the first file.
             isCanceled = false;
+            currentIndex = 0;
 
             StepBottomText = StringTranslator.Translate("Please wait while resizing is performed");
 
@@ -270,8 +271,8 @@ namespace EasyPhotoResize.Components
             string newfilename = string.Format("{0}{1}{2}", folder, fileName, fileExt);
             bool IsError = false;
             // Existing files are never overwritten. If "a.jpg" exists, "a_1.jpg", "a_2.jpg" and so
-            // on are tried. Once "_1" to "_998" are all taken, the search stops and an empty name
-            // is returned.
+            // on are tried. Once "_1" to "_998" are all taken, the search stops and the file fails
+            // with an error.
             while (File.Exists(newfilename))
             {
                 newfilename = string.Format("{0}{1}_{2}{3}", folder, fileName, index, fileExt);
@@ -279,12 +280,14 @@ namespace EasyPhotoResize.Components
                 if (index == 1000)
                 {
                     IsError = true;
-                    worker.ReportProgress(0, StringTranslator.Translate("Error: Can not create file. More than 1000 files with the same name."));
                     break;
                 }
             }
 
-            return IsError ? "" : newfilename;
+            if (IsError)
+                throw new IOException(StringTranslator.Translate("Error: Can not create file. More than 1000 files with the same name."));
+
+            return newfilename;
         }
 
         public void Resize(FileItem file)
@@ -295,7 +298,10 @@ namespace EasyPhotoResize.Components
             Bitmap bmp = null;
             try
             {
-                bmp = new Bitmap(System.Drawing.Image.FromFile(file.GetFullPath()));
+                using (System.Drawing.Image source = System.Drawing.Image.FromFile(file.GetFullPath()))
+                {
+                    bmp = new Bitmap(source);
+                }
             }
             catch(Exception ex)
             {
@@ -311,11 +317,13 @@ namespace EasyPhotoResize.Components
                 try
                 {
                     worker.ReportProgress(0);
-                    bmp = ResizeImage(bmp);               
-                    worker.ReportProgress(0);
+                    using (Bitmap resized = ResizeImage(bmp))
+                    {
+                        worker.ReportProgress(0);
 
-                    // Encoded with the JPEG codec and quality set up in ShowStep.
-                    bmp.Save(dest, _Encoder, myEncoderParameters);
+                        // Encoded with the JPEG codec and quality set up in ShowStep.
+                        resized.Save(dest, _Encoder, myEncoderParameters);
+                    }
                     file.Status = StringTranslator.Translate("Success");
                     file.ImgIndex = 0;
                 }
@@ -324,6 +332,10 @@ namespace EasyPhotoResize.Components
                     Log.Write(ex);
                     file.Status = ex.Message;
                     file.ImgIndex = 1;
+                }
+                finally
+                {
+                    bmp.Dispose();
                 }
             }
 
@@ -378,16 +390,21 @@ namespace EasyPhotoResize.Components
                 imgSize.Height = Math.Max(1, imgSize.Height);
 
                 Bitmap bmp = new Bitmap(newSize.Width, newSize.Height);
-                Graphics graph = Graphics.FromImage(bmp);
-
-                graph.FillRectangle(Brushes.White, 0, 0, newSize.Width, newSize.Height);
-                graph.DrawImage(img.Resize(imgSize.Width, imgSize.Height), border, border);
+                using (Graphics graph = Graphics.FromImage(bmp))
+                using (System.Drawing.Image resized = img.Resize(imgSize.Width, imgSize.Height))
+                {
+                    graph.FillRectangle(Brushes.White, 0, 0, newSize.Width, newSize.Height);
+                    graph.DrawImage(resized, border, border);
+                }
 
                 return bmp;
             }
             else
             {
-                return new Bitmap(img.Resize(newSize.Width, newSize.Height));
+                using (System.Drawing.Image resized = img.Resize(newSize.Width, newSize.Height))
+                {
+                    return new Bitmap(resized);
+                }
             }        
         }
 
