@@ -401,10 +401,7 @@ namespace EasyPhotoResize.Components
             }
             else
             {
-                using (System.Drawing.Image resized = img.Resize(newSize.Width, newSize.Height))
-                {
-                    return new Bitmap(resized);
-                }
+                return img.Resize(newSize.Width, newSize.Height);
             }        
         }
 
