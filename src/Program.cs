@@ -13,8 +13,7 @@ namespace EasyPhotoResize
 		{
 			ErrorsCather errorsCather = new ErrorsCather();
 
-            Log _Log = Log.GetInstance();
-            _Log.GetSettings().WriteLevel = Log.LogLevels.Debug;
+            Log.GetInstance().GetSettings().WriteLevel = Log.LogLevels.Debug;
 
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
