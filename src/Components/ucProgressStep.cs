@@ -49,8 +49,8 @@ namespace EasyPhotoResize.Components
         private BackgroundWorker worker = new BackgroundWorker();
         private bool isCanceled = false;
         private int currentIndex = 0;
-        private EncoderParameters myEncoderParameters ;
-        private ImageCodecInfo _Encoder;
+        private EncoderParameters encoderParameters;
+        private ImageCodecInfo jpegEncoder;
 
         
         public string LastFolder { get; set; }
@@ -201,12 +201,9 @@ namespace EasyPhotoResize.Components
 
             btnCancel.Text = Settings.GetSettings().ConfirmProgressCancel ? StringTranslator.Translate("&Stop") + " ..." : StringTranslator.Translate("&Stop");
 
-            System.Drawing.Imaging.Encoder myEncoder = System.Drawing.Imaging.Encoder.Quality;
-            myEncoderParameters = new EncoderParameters(1);
-
-            EncoderParameter myEncoderParameter = new EncoderParameter(myEncoder, Settings.GetSettings().Compression);
-            myEncoderParameters.Param[0] = myEncoderParameter;
-            _Encoder = GetEncoder(System.Drawing.Imaging.ImageFormat.Jpeg);            
+            encoderParameters = new EncoderParameters(1);
+            encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Settings.GetSettings().Compression);
+            jpegEncoder = GetEncoder(System.Drawing.Imaging.ImageFormat.Jpeg);
 
             if (BtnsEnableChange(false, false))
             {
@@ -322,7 +319,7 @@ namespace EasyPhotoResize.Components
                         worker.ReportProgress(0);
 
                         // Encoded with the JPEG codec and quality set up in ShowStep.
-                        resized.Save(dest, _Encoder, myEncoderParameters);
+                        resized.Save(dest, jpegEncoder, encoderParameters);
                     }
                     file.Status = StringTranslator.Translate("Success");
                     file.ImgIndex = 0;
