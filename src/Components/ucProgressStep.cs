@@ -29,7 +29,7 @@ namespace EasyPhotoResize.Components
         }
 
         /// <summary>
-        /// ImgIndex indexes tempList: 0 check (success), 1 forbidden (error), 2 clock (waiting), 3
+        /// ImgIndex indexes statusImageList: 0 check (success), 1 forbidden (error), 2 clock (waiting), 3
         /// clock_run (in progress).
         /// </summary>
         public class FileItem : FileRecordBase
@@ -442,7 +442,7 @@ namespace EasyPhotoResize.Components
             this.clmPath = new ColumnHeader();
             this.clmSize = new ColumnHeader();
             this.clmStatus = new ColumnHeader();
-            this.tempList = new ImageList(this.components);
+            this.statusImageList = new ImageList(this.components);
             this.ucProgressPanel.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -504,7 +504,7 @@ namespace EasyPhotoResize.Components
             this.lvProgress.Location = new Point(10, 10);
             this.lvProgress.Name = "lvProgress";
             this.lvProgress.Size = new Size(737, 384);
-            this.lvProgress.SmallImageList = this.tempList;
+            this.lvProgress.SmallImageList = this.statusImageList;
             this.lvProgress.TabIndex = 12;
             this.lvProgress.UseCompatibleStateImageBehavior = false;
             this.lvProgress.View = View.Details;
@@ -529,14 +529,14 @@ namespace EasyPhotoResize.Components
             this.clmStatus.Text = "Status";
             this.clmStatus.Width = 260;
             // 
-            // tempList
+            // statusImageList
             // 
-            this.tempList.ImageStream = ((ImageListStreamer)(resources.GetObject("tempList.ImageStream")));
-            this.tempList.TransparentColor = Color.Transparent;
-            this.tempList.Images.SetKeyName(0, "check.png");
-            this.tempList.Images.SetKeyName(1, "forbidden.png");
-            this.tempList.Images.SetKeyName(2, "clock.png");
-            this.tempList.Images.SetKeyName(3, "clock_run.png");
+            this.statusImageList.ImageStream = ((ImageListStreamer)(resources.GetObject("statusImageList.ImageStream")));
+            this.statusImageList.TransparentColor = Color.Transparent;
+            this.statusImageList.Images.SetKeyName(0, "check.png");
+            this.statusImageList.Images.SetKeyName(1, "forbidden.png");
+            this.statusImageList.Images.SetKeyName(2, "clock.png");
+            this.statusImageList.Images.SetKeyName(3, "clock_run.png");
             // 
             // ucProgressStep
             // 
@@ -555,7 +555,7 @@ namespace EasyPhotoResize.Components
         private ucBuferedListView lvProgress;
         private ColumnHeader clmName;
         private ColumnHeader clmStatus;
-        private ImageList tempList;
+        private ImageList statusImageList;
         private ColumnHeader clmSize;
         private ColumnHeader clmPath;
         private Label lblProgress;
