@@ -29,8 +29,8 @@ namespace EasyPhotoResize.Components
         }
 
         /// <summary>
-        /// ImgIndex indexes statusImageList: 0 check (success), 1 forbidden (error), 2 clock (waiting), 3
-        /// clock_run (in progress).
+        /// ImgIndex indexes statusImageList: 0 check (success), 1 forbidden (error), 2 clock
+        /// (waiting), 3 clock_run (in progress).
         /// </summary>
         public class FileItem : FileRecordBase
         {
